@@ -326,11 +326,39 @@ void MyMove(){
 			my_move_work--;
 			my_gif[0]=9;
 		}else{
+			text_no=36;
+			MySet(4);
+		}
+		break;
+	case 4:
+		if((game_frame&31)==0)if(text_no>32){
+			text_no--;
+			PlayWav(WAV_COUNT,WAV_COUNT);
+		}else if(key_flag!=0){
+			shield_cnt=5;
+			text_no=-1;
+			MySet(0);
+		}else{
 			text_no=5;//GAME OVER
 			game_seq=2;
 			game_frame=4000/cfg_wait;
 			my_gif[0]=-1;
 		}
+		break;
+	}
+}
+void MyShot(){
+	for(int no=1;no<=3;no++)if(my_gif[no]!=-1){
+		my_y[no]-=16;
+		if(my_y[no]<=-16||my_hit[no]!=-1)my_gif[no]=-1;
+	}
+	my_shot_cnt++;
+	if(my_shot_cnt>=6)for(int no=1;no<=3;no++)if(my_gif[no]==-1){
+		my_x[no]=my_x[0]+10;
+		my_y[no]=my_y[0]-8;
+		my_gif[no]=3;
+		my_shot_cnt=0;
+		PlayWav(WAV_SHOT,WAV_SHOT);
 		break;
 	}
 }
@@ -466,6 +494,55 @@ bool EneSet(){
 	}
 	return true;
 }
+void EneMove(){
+	for(int no=0;no<ENE_MAX;no++)if(ene_pat[no]!=-1){
+		if(ene_hit[no]!=-1&&(ene_type[no]&TYPE_HIT)!=0&&ene_hp[no]>0){
+			ene_hp[no]--;
+			if(ene_hp[no]==0){
+				score+=score_tbl[ene_hit[no]];
+				if(gif_ene[ene_gif[no]].Width>32)PlayWav(WAV_BOSSBOMB,WAV_BOSSBOMB);
+				else PlayWav(WAV_ENEBOMB,WAV_ENEBOMB);
+				ene_x[no]+=gif_ene[ene_gif[no]].Width/2-16;
+				ene_y[no]+=gif_ene[ene_gif[no]].Height/2-16;
+				EneSet0f(no);
+			}
+		}
+		switch(ene_pat[no]){
+		case 15:EneMove0f(no);break;case 16:EneMove10(no);break;case 17:EneMove11(no);break;
+		case 18:EneMove12(no);break;case 19:EneMove13(no);break;
+		case 20:EneMove14(no);break;case 21:EneMove15(no);break;case 22:EneMove16(no);break;
+		case 23:EneMove17(no);break;case 24:EneMove18(no);break;case 25:EneMove19(no);break;
+		case 26:EneMove1a(no);break;case 27:EneMove1b(no);break;
+		case 32:EneMove20(no);break;case 33:EneMove21(no);break;case 34:EneMove22(no);break;
+		case 35:EneMove23(no);break;case 36:EneMove24(no);break;case 37:EneMove25(no);break;
+		case 38:EneMove26(no);break;case 39:EneMove27(no);break;case 40:EneMove28(no);break;
+		case 48:EneMove30(no);break;case 49:EneMove31(no);break;case 50:EneMove32(no);break;
+		case 51:EneMove33(no);break;case 52:EneMove34(no);break;case 53:EneMove35(no);break;
+		case 54:EneMove36(no);break;case 55:EneMove37(no);break;case 56:EneMove38(no);break;
+		case 57:EneMove39(no);break;case 58:EneMove3a(no);break;case 59:EneMove3b(no);break;
+		case 60:EneMove3c(no);break;case 61:EneMove3d(no);break;case 62:EneMove3e(no);break;
+		case 63:EneMove3f(no);break;case 64:EneMove40(no);break;
+		case 80:EneMove50(no);break;case 81:EneMove51(no);break;case 82:EneMove52(no);break;
+		case 83:EneMove53(no);break;
+		case 96:EneMove60(no);break;case 97:EneMove61(no);break;
+		}
+		if(ene_gif[no]!=-1&&(ene_x[no]<-gif_ene[ene_gif[no]].Width-32||ene_x[no]>WIDTH+32||ene_y[no]<-gif_ene[ene_gif[no]].Height-32||ene_y[no]>HEIGHT+32)){
+			ene_pat[no]=-1;
+			ene_gif[no]=-1;
+			ene_move_cnt--;
+		}
+	}
+}
+void EneSet0f(int no){
+	ene_gif[no]=1;
+	ene_hp[no]=0;
+	ene_type[no]=TYPE_NONE;
+	ene_pat[no]=15;
+}
+void EneMove0f(int no){
+	if((game_frame&3)==0)ene_gif[no]++;
+	if(ene_gif[no]>3)ene_y[no]=-999;
+}
 void EneSet10(int no){
 	if(ene_move_work[0]==0)ene_x[no]=32;
 	else ene_x[no]=256;
@@ -476,6 +553,13 @@ void EneSet10(int no){
 	ene_work1[no]=16;
 	ene_pat[no]=16;
 	ene_move_work[0]=1-ene_move_work[0];
+}
+void EneMove10(int no){
+	ene_y[no]+=4;
+	if(ene_work1[no]>0)ene_work1[no]--;
+	else if(ene_x[no]<my_x[0])ene_x[no]+=2;
+	else if(ene_x[no]>my_x[0])ene_x[no]-=2;
+	if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
 }
 void EneSet11(int no){
 	if(ene_move_work[0]==0){
@@ -491,6 +575,13 @@ void EneSet11(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_pat[no]=17;
 }
+void EneMove11(int no){
+	ene_y[no]+=ene_work1[no];
+	if(ene_work1[no]>0)ene_work1[no]--;
+	else if(ene_work1[no]<0)ene_work1[no]++;
+	else ene_x[no]-=4;
+	if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+}
 void EneSet12(int no){
 	ene_x[no]=ene_move_work[0]*32;
 	ene_y[no]=340;
@@ -499,6 +590,11 @@ void EneSet12(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=8;
 	ene_pat[no]=18;
+}
+void EneMove12(int no){
+	ene_y[no]-=ene_work1[no];
+	if((game_frame&3)==0&&ene_work1[no]>-6)ene_work1[no]--;
+	if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
 }
 void EneSet13(int no){
 	if(ene_move_work[0]==0){
@@ -515,6 +611,13 @@ void EneSet13(int no){
 	ene_pat[no]=19;
 	ene_move_work[0]=1-ene_move_work[0];
 }
+void EneMove13(int no){
+	ene_x[no]+=ene_work1[no];
+	ene_y[no]+=3;
+	if(ene_work1[no]>0)ene_work1[no]--;
+	else if(ene_work1[no]<0)ene_work1[no]++;
+	if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+}
 void EneSet14(int no){
 	ene_x[no]=GetRandom(0,15,16);
 	ene_y[no]=-32;
@@ -523,6 +626,15 @@ void EneSet14(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=GetRandom(2,6,16);
 	ene_pat[no]=20;
+}
+void EneMove14(int no){
+	if(ene_work1[no]>0){
+		ene_y[no]+=2;
+		ene_work1[no]-=2;
+	}else if(ene_work1[no]>-48){
+		ene_work1[no]--;
+		if(GetRandom(0,15,1)<=ene_bomb_pat)ene_shot_no=no;
+	}else ene_y[no]+=4;
 }
 void EneSet15(int no){
 	if((ene_move_work[0]&1)==0){
@@ -541,6 +653,12 @@ void EneSet15(int no){
 	ene_move_work[0]--;
 	ene_move_work[0]&=7;
 }
+void EneMove15(int no){
+	ene_x[no]+=ene_work2[no];
+	ene_work1[no]++;
+	ene_y[no]+=((ene_work1[no]>>4)&1)*4-2;
+	if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+}
 void EneSet16(int no){
 	if(ene_move_work[0]==0){
 		ene_x[no]=-32;
@@ -555,6 +673,10 @@ void EneSet16(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_pat[no]=22;
 }
+void EneMove16(int no){
+	ene_x[no]+=ene_work1[no];
+	if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+}
 void EneSet17(int no){
 	ene_x[no]=GetRandom(0,15,16);
 	ene_y[no]=-32;
@@ -564,6 +686,18 @@ void EneSet17(int no){
 	ene_work1[no]=GetRandom(15,35,1);
 	ene_work2[no]=0;
 	ene_pat[no]=23;
+}
+void EneMove17(int no){
+	if(ene_work1[no]>0){
+		ene_work1[no]--;
+		ene_y[no]+=4;
+	}else{
+		if(ene_work2[no]==0)if(ene_x[no]<my_x[0])ene_work2[no]=3;
+		else ene_work2[no]=-3;
+		ene_x[no]+=ene_work2[no];
+		ene_y[no]+=2;
+		if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+	}
 }
 void EneSet18(int no){
 	ene_x[no]=ene_move_work[0]*40+4;
@@ -577,6 +711,16 @@ void EneSet18(int no){
 	ene_move_work[0]++;
 	ene_move_work[0]&=7;
 }
+void EneMove18(int no){
+	if(ene_work1[no]>0){
+		ene_work1[no]--;
+		ene_y[no]+=8;
+	}else if(ene_work2[no]>0){
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		if((game_frame&3)==0)ene_work2[no]--;
+		if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+	}else ene_y[no]+=6;
+}
 void EneSet19(int no){
 	ene_x[no]=GetRandom(0,18,16);
 	ene_y[no]=HEIGHT;
@@ -587,6 +731,15 @@ void EneSet19(int no){
 	ene_work2[no]=-8;
 	ene_pat[no]=25;
 }
+void EneMove19(int no){
+	ene_y[no]+=ene_work2[no];
+	if(ene_work1[no]>0)ene_work1[no]--;
+	else if(ene_work2[no]<4){
+		ene_work2[no]++;
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		if(GetRandom(0,15,1)<=ene_bomb_pat)ene_shot_no=no;
+	}
+}
 void EneSet1a(int no){
 	ene_x[no]=GetRandom(3,10,32);
 	ene_y[no]=GetRandom(1,6,32);
@@ -595,6 +748,17 @@ void EneSet1a(int no){
 	ene_type[no]=TYPE_NONE;
 	ene_work1[no]=24;
 	ene_pat[no]=26;
+}
+void EneMove1a(int no){
+	if(ene_work1[no]>0){
+		ene_work1[no]--;
+		ene_gif[no]=13+ene_work1[no]/8;
+	}else{
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		ene_x[no]-=2;
+		ene_y[no]+=2;
+		if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+	}
 }
 void EneSet1b(int no){
 	ene_x[no]=GetRandom(1,8,32);
@@ -605,6 +769,17 @@ void EneSet1b(int no){
 	ene_work1[no]=24;
 	ene_work2[no]=0;
 	ene_pat[no]=27;
+}
+void EneMove1b(int no){
+	if(ene_work1[no]>0){
+		ene_work1[no]--;
+		ene_gif[no]=13+ene_work1[no]/8;
+		ene_work2[no]=(my_x[0]-ene_x[no])/48;
+	}else{
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		ene_x[no]+=ene_work2[no];
+		ene_y[no]+=4;
+	}
 }
 void EneSet20(int no){
 	if(no==0){
@@ -621,6 +796,18 @@ void EneSet20(int no){
 	ene_work1[no]=0;
 	ene_pat[no]=32;
 }
+void EneMove20(int no){
+	if(ene_type[no]==TYPE_NONE){
+		ene_x[no]+=ene_work2[no]*2;
+		if(ene_x[no]>=16&&ene_x[no]<=256)ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+	}else{
+		ene_x[no]+=ene_work2[no]*(ene_move_work[0]+1);
+		if(ene_x[no]<=0||ene_x[no]>=272)ene_work2[no]=-ene_work2[no];
+		ene_work1[no]++;
+		ene_y[no]=96+(int)(32*Math.Sin(ene_work1[no]/16.0));
+		if((ene_work1[no]&15)==0&&GetRandom(0,2,1)<=ene_bomb_pat)ene_shot_no=no;
+	}
+}
 void EneSet21(int no){
 	ene_x[no]=WIDTH;
 	ene_y[no]=160;
@@ -633,6 +820,17 @@ void EneSet21(int no){
 	ene_move_work[0]=0;
 	ene_move_work[1]=176;
 	ene_move_work[2]=16;
+}
+void EneMove21(int no){
+	if(ene_x[no]>ene_move_work[1])ene_x[no]-=2;
+	else if(ene_x[no]<ene_move_work[1])ene_x[no]+=2;
+	else{
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		ene_move_work[1]=GetRandom(0,8,32);
+	}
+	ene_move_work[0]++;
+	ene_move_work[2]=16+Math.Abs((ene_move_work[0]&63)-32);
+	if(ene_type[no]!=TYPE_NONE&&(ene_move_work[0]&7)==0&&GetRandom(0,2,1)<=ene_bomb_pat)ene_shot_no=no;
 }
 void EneSet22(int no){
 	switch(ene_gif[no-1]){
@@ -655,6 +853,11 @@ void EneSet22(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT;
 	ene_pat[no]=34;
 }
+void EneMove22(int no){
+	ene_x[no]=ene_x[0]+16+ene_work1[no]*ene_move_work[2];
+	ene_y[no]=ene_y[0]+16+ene_work2[no]*ene_move_work[2];
+	if(ene_pat[0]!=33)EneSet0f(no);
+}
 void EneSet23(int no){
 	if(no==0){
 		ene_gif[no]=23;
@@ -670,6 +873,14 @@ void EneSet23(int no){
 	ene_work2[no]=4;
 	ene_pat[no]=35;
 }
+void EneMove23(int no){
+	ene_x[no]+=ene_work1[no];
+	ene_y[no]+=ene_work2[no];
+	if(ene_x[no]<=0||ene_x[no]>=288)ene_work1[no]=-ene_work1[no];
+	if(ene_y[no]>=192||ene_y[no]<=0&&ene_work2[no]<0)ene_work2[no]=-ene_work2[no];
+	if(ene_pat[0]!=35)EneSet0f(no);
+	else if(GetRandom(0,63,1)<=ene_bomb_pat)ene_shot_no=no;
+}
 void EneSet24(int no){
 	ene_x[no]=122;
 	ene_y[no]=HEIGHT;
@@ -678,6 +889,13 @@ void EneSet24(int no){
 	ene_type[no]=TYPE_NONE;
 	ene_work1[no]=32;
 	ene_pat[no]=36;
+}
+void EneMove24(int no){
+	if(ene_y[no]>ene_work1[no])ene_y[no]-=2;
+	else{
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		if((game_frame&31)==0)ene_shot_no=no;
+	}
 }
 void EneSet25(int no){
 	switch(no){
@@ -706,6 +924,21 @@ void EneSet25(int no){
 	ene_type[no]=TYPE_CHK;
 	ene_pat[no]=37;
 }
+void EneMove25(int no){
+	if(ene_pat[0]!=36){
+		ene_y[no]=-999;
+		ene_gif[no]=26;
+	}else if(ene_gif[no]!=-1){
+		ene_x[no]+=ene_work1[no];
+		ene_y[no]+=ene_work2[no];
+		if(ene_x[no]<-16||ene_x[no]>WIDTH||ene_y[no]>HEIGHT)ene_gif[no]=-1;
+	}else if(ene_type[0]!=TYPE_NONE&&(game_frame&63)==0){
+		if(ene_work1[no]<0)ene_x[no]=115;
+		else ene_x[no]=190;
+		ene_y[no]=155;
+		ene_gif[no]=26;
+	}
+}
 void EneSet26(int no){
 	ene_x[no]=144;
 	ene_y[no]=0;
@@ -718,6 +951,34 @@ void EneSet26(int no){
 	ene_move_work[1]=0;
 	ene_move_work[2]=0;
 }
+void EneMove26(int no){
+	ene_x[no]=ene_x[1]+146;
+	ene_y[no]=ene_y[1]+32;
+	ene_move_work[2]++;
+	switch(ene_move_work[0]){
+	case 0:
+		if(ene_y[1]>=0)ene_move_work[0]=1;
+		break;
+	case 1:
+		ene_gif[no]=28;
+		ene_hp[no]=150;
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		ene_move_work[0]=2;
+		ene_move_work[2]=0;
+		break;
+	default:
+		if((ene_move_work[2]&7)==0&&ene_move_work[0]<4)ene_shot_no=no;
+		if(ene_move_work[2]>=64){
+			ene_move_work[0]++;
+			ene_move_work[2]=0;
+			if(ene_move_work[0]>5)ene_move_work[0]=3;
+			if(ene_move_work[0]==3)PlayWav(WAV_CHARGE,WAV_CHARGE);
+			if(ene_move_work[0]==4)PlayWav(WAV_SIGHT,WAV_SIGHT);
+			if(ene_move_work[0]==5)PlayWav(WAV_LASER,WAV_LASER);
+		}
+		break;
+	}
+}
 void EneSet27(int no){
 	ene_x[no]=-2;
 	ene_y[no]=-100;
@@ -726,6 +987,14 @@ void EneSet27(int no){
 	ene_type[no]=TYPE_NONE;
 	ene_work1[no]=0;
 	ene_pat[no]=39;
+}
+void EneMove27(int no){
+	if(ene_pat[0]!=38){
+		if(ene_work1[no]==0)PlayWav(WAV_BLAST,WAV_BLAST);
+		ene_work1[no]=1;
+		ene_x[no]=GetRandom(-4,0,1);
+		ene_y[no]+=2;
+	}else if(ene_y[no]<0)ene_y[no]++;
 }
 void EneSet28(int no){
 	ene_x[no]=ene_x[1]+133;
@@ -774,6 +1043,11 @@ void EneSet30(int no){
 	ene_work2[no]=-13;
 	ene_pat[no]=48;
 }
+void EneMove30(int no){
+	ene_x[no]+=no%5-2;
+	ene_y[no]+=ene_work2[no];
+	if((game_frame&1)==0)ene_work2[no]++;
+}
 void EneSet31(int no){
 	if((no&1)==0)ene_x[no]=147;
 	else ene_x[no]=211;
@@ -784,6 +1058,10 @@ void EneSet31(int no){
 	ene_work1[no]=0;
 	ene_work2[no]=222;
 	ene_pat[no]=49;
+}
+void EneMove31(int no){
+	ene_y[no]+=4;
+	if(ene_y[no]>=-32)ene_gif[no]=34;
 }
 void EneSet32(int no){
 	if((no&1)==0){
@@ -803,6 +1081,10 @@ void EneSet32(int no){
 	ene_work2[no]=1;
 	ene_pat[no]=50;
 }
+void EneMove32(int no){
+	ene_x[no]+=ene_work1[no]*4;
+	ene_y[no]+=ene_work2[no]*4;
+}
 void EneSet33(int no){
 	ene_x[no]=WIDTH;
 	ene_y[no]=GetRandom(0,20,16);
@@ -812,6 +1094,9 @@ void EneSet33(int no){
 	ene_work1[no]=GetRandom(2,7,1);
 	ene_pat[no]=51;
 }
+void EneMove33(int no){
+	ene_x[no]-=ene_work1[no];
+}
 void EneSet34(int no){
 	ene_x[no]=GetRandom(-1,19,16);
 	ene_y[no]=-32;
@@ -819,6 +1104,9 @@ void EneSet34(int no){
 	ene_hp[no]=GetRandom(1,5,WAV_ENDING);
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_pat[no]=52;
+}
+void EneMove34(int no){
+	ene_y[no]+=2;
 }
 void EneSet35(int no){
 	ene_x[no]=GetRandom(0,9,32);
@@ -828,6 +1116,10 @@ void EneSet35(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=88;
 	ene_pat[no]=53;
+}
+void EneMove35(int no){
+	ene_work1[no]--;
+	if(ene_work1[no]>0||ene_work1[no]<=-48)ene_y[no]+=2;
 }
 void EneSet36(int no){
 	ene_x[no]=0;
@@ -839,6 +1131,17 @@ void EneSet36(int no){
 	ene_work2[no]=0;
 	ene_pat[no]=54;
 }
+void EneMove36(int no){
+	int ene_no=(no+ENE_MAX-1)%ENE_MAX;
+	ene_work1[no]--;
+	ene_x[no]=ene_x[ene_no]+8;
+	ene_y[no]=ene_y[ene_no]+21;
+	if(ene_pat[ene_no]!=53){
+		ene_y[no]=-999;
+		ene_gif[no]=60;
+	}else if(ene_work1[no]<=0&&ene_work1[no]>-48)ene_gif[no]=43;
+	else ene_gif[no]=-1;
+}
 void EneSet37(int no){
 	ene_x[no]=144;
 	ene_y[no]=-32;
@@ -849,6 +1152,15 @@ void EneSet37(int no){
 	ene_work2[no]=0;
 	ene_pat[no]=55;
 }
+void EneMove37(int no){
+	if(ene_y[no]<ene_work1[no])ene_y[no]++;
+	else{
+		ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+		ene_work2[no]++;
+		ene_x[no]=144+(int)(64*Math.Sin(ene_work2[no]/32.0));
+		if((ene_work2[no]&15)==0)ene_shot_no=no;
+	}
+}
 void EneSet38(int no){
 	ene_x[no]=144;
 	ene_y[no]=0;
@@ -857,6 +1169,11 @@ void EneSet38(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=0;
 	ene_pat[no]=56;
+}
+void EneMove38(int no){
+	ene_x[no]=ene_x[0]+6;
+	ene_y[no]=ene_y[0]+32;
+	if(ene_pat[0]!=55)EneSet0f(no);
 }
 void EneSet39(int no){
 	if(ene_gif[no-1]==45)ene_work1[no]=-68;
@@ -868,6 +1185,12 @@ void EneSet39(int no){
 	ene_type[no]=TYPE_NONE;
 	ene_pat[no]=57;
 }
+void EneMove39(int no){
+	ene_x[no]=ene_x[0]+ene_work1[no];
+	ene_y[no]=ene_y[0]+8;
+	if(ene_pat[0]!=55)EneSet0f(no);
+	else if(ene_type[0]!=TYPE_NONE&&GetRandom(0,31,1)<=ene_bomb_pat)ene_shot_no=no;
+}
 void EneSet3a(int no){
 	ene_x[no]=112;
 	ene_y[no]=112;
@@ -878,6 +1201,10 @@ void EneSet3a(int no){
 	ene_work2[no]=1;
 	ene_pat[no]=58;
 }
+void EneMove3a(int no){
+	ene_work1[no]++;
+	if(ene_work1[no]>=64)ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
+}
 void EneSet3b(int no){
 	ene_x[no]=0;
 	ene_y[no]=0;
@@ -887,6 +1214,14 @@ void EneSet3b(int no){
 	ene_work1[no]=0;
 	ene_pat[no]=59;
 }
+void EneMove3b(int no){
+	int range=48+(128-Math.Abs((ene_work1[0]&255)-128))*7/8;
+	double angle=ene_work1[0]*ene_work2[0]/32.0+no*1.2566;
+	ene_x[no]=144+(int)(range*Math.Cos(angle));
+	ene_y[no]=144+(int)(range*Math.Sin(angle));
+	ene_gif[no]=48;
+	if(ene_pat[0]!=58)EneSet0f(no);
+}
 void EneSet3c(int no){
 	ene_x[no]=0;
 	ene_y[no]=-24;
@@ -894,6 +1229,9 @@ void EneSet3c(int no){
 	ene_hp[no]=999;
 	ene_type[no]=TYPE_CHK|TYPE_HIT;
 	ene_pat[no]=60;
+}
+void EneMove3c(int no){
+	if(ene_y[no]<8||ene_move_work[0]<0)ene_y[no]+=ene_move_work[0];
 }
 void EneSet3d(int no){
 	ene_x[no]=GetRandom(0,9,32);
@@ -905,6 +1243,9 @@ void EneSet3d(int no){
 	ene_work2[no]=0;
 	ene_pat[no]=61;
 }
+void EneMove3d(int no){
+	ene_y[no]+=2+bg_move_work;
+}
 void EneSet3e(int no){
 	ene_x[no]=ene_move_work[no&1];
 	ene_y[no]=-383;
@@ -912,6 +1253,11 @@ void EneSet3e(int no){
 	ene_hp[no]=0;
 	ene_type[no]=TYPE_CHK|TYPE_HIT;
 	ene_pat[no]=GIF_ENE_MAX;
+}
+void EneMove3e(int no){
+	if(ene_y[no]<0||ene_move_work[2]==999)ene_y[no]+=8;
+	if(ene_x[no]<ene_move_work[no&1])ene_x[no]+=2;
+	else if(ene_x[no]>ene_move_work[no&1])ene_x[no]-=2;
 }
 void EneSet3f(int no){
 	ene_x[no]=80;
@@ -921,6 +1267,11 @@ void EneSet3f(int no){
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=1;
 	ene_pat[no]=63;
+}
+void EneMove3f(int no){
+	ene_x[no]+=ene_work1[no]*4;
+	ene_y[no]+=2;
+	if(ene_x[no]<=80||ene_x[no]>=208)ene_work1[no]=-ene_work1[no];
 }
 void EneSet40(int no){
 	ene_x[no]=0;
@@ -932,6 +1283,28 @@ void EneSet40(int no){
 	ene_work2[no]=0;
 	ene_pat[no]=64;
 }
+void EneMove40(int no){
+	if(ene_gif[no]!=-1){
+		ene_x[no]+=ene_work1[no];
+		ene_y[no]+=ene_work2[no];
+		if(ene_hit[no]==0||ene_x[no]<-8||ene_x[no]>WIDTH||ene_y[no]<-8||ene_y[no]>HEIGHT)ene_gif[no]=-1;
+	}else if(ene_shot_no!=-1&&ene_gif[ene_shot_no]!=-1){
+		EneShot(ene_shot_no);
+		ene_x[no]=ene_x[ene_shot_no]+gif_ene[ene_gif[ene_shot_no]].Width/2-4;
+		ene_y[no]=ene_y[ene_shot_no]+gif_ene[ene_gif[ene_shot_no]].Height/2-4;
+		ene_work1[no]=ene_shot_x;
+		ene_work2[no]=ene_shot_y;
+		ene_gif[no]=0;
+		ene_shot_no=-1;
+	}else{
+		int ene_no=0;
+		for(;ene_no<ENE_MAX;ene_no++)if(ene_pat[ene_no]!=-1&&ene_pat[ene_no]!=64)break;
+		if(ene_no==ENE_MAX){
+			ene_y[no]=-999;
+			ene_gif[no]=60;
+		}
+	}
+}
 void EneSet50(int no){
 	ene_x[no]=0;
 	ene_y[no]=-32;
@@ -942,6 +1315,14 @@ void EneSet50(int no){
 	ene_pat[no]=80;
 	score=high_score;
 	key_flag=0;
+}
+void EneMove50(int no){
+	if(ene_y[no]<ene_work1[no])ene_y[no]+=2;
+	else if(key_flag!=0){
+		score=0;
+		PlayWav(WAV_START,WAV_START);
+		ene_y[no]=-999;
+	}
 }
 void EneSet51(int no){
 	ene_x[no]=0;
@@ -969,6 +1350,19 @@ void EneSet52(int no){
 	ene_pat[no]=82;
 	PlayWav(WAV_GO,WAV_GO);
 }
+void EneMove52(int no){
+	ene_work2[no]--;
+	if(ene_work2[no]>0)text_no=3+ene_work1[no];
+	else if(ene_work1[no]==0){
+		ene_work1[no]=1;
+		ene_work2[no]=256;
+		PlayWav(WAV_ENDING,WAV_ENDING);
+	}else{
+		text_no=-1;
+		ene_y[no]=-999;
+		ene_gif[no]=60;
+	}
+}
 void EneSet53(int no){
 	ene_x[no]=0;
 	ene_y[no]=0;
@@ -978,6 +1372,13 @@ void EneSet53(int no){
 	ene_work1[no]=4;
 	ene_work2[no]=0;
 	ene_pat[no]=83;
+}
+void EneMove53(int no){
+	ene_work1[no]--;
+	if(ene_work1[no]<=0){
+		ene_y[no]=-999;
+		ene_gif[no]=60;
+	}
 }
 void EneSet60(int no){
 	ene_x[no]=0;
@@ -991,6 +1392,25 @@ void EneSet60(int no){
 	ene_move_work[0]=1000;
 	key_flag=0;
 }
+void EneMove60(int no){
+	if(ene_work2[no]==0){
+		if(key_flag!=0){
+			ene_work2[no]=1;
+			text_no=-1;
+			my_x[0]=144;
+			my_y[0]=-32;
+			my_gif[0]=0;
+		}
+	}else if(my_y[0]<HEIGHT){
+		my_x[0]=Math.Min(Math.Max(my_x[0]+key_flag*12-6,0),288);
+		my_y[0]+=2;
+	}else{
+		score+=ene_move_work[0]*10;
+		my_gif[0]=-1;
+		ene_y[no]=-999;
+		ene_gif[no]=60;
+	}
+}
 void EneSet61(int no){
 	if((no&1)==0)ene_work2[no]=GetRandom(4,8,1);
 	else ene_work2[no]=GetRandom(-8,-4,1);
@@ -1001,6 +1421,16 @@ void EneSet61(int no){
 	ene_type[no]=TYPE_CHK;
 	ene_work1[no]=0;
 	ene_pat[no]=97;
+}
+void EneMove61(int no){
+	ene_x[no]+=ene_work2[no];
+	if(ene_x[no]<=0||ene_x[no]>=288)ene_work2[no]=-ene_work2[no];
+	if(ene_pat[0]!=96)ene_y[no]=-999;
+	else if(ene_hit[no]!=-1){
+		ene_move_work[0]-=50;
+		PlayWav(WAV_MYDAMAGE,WAV_MYDAMAGE);
+		EneSet0f(no);
+	}
 }
 void EneShot(int no){
 	int x=my_x[0]+16-(ene_x[no]+gif_ene[ene_gif[no]].Width/2);
@@ -1104,6 +1534,16 @@ void BgSet2(){
 		bg_gif[no]=0;
 	}
 }
+void BgMove2(){
+	for(int no=0;no<=8;no++){
+		bg_y[no]+=bg_gif[no]*bg_move_work;
+		if(bg_y[no]>=HEIGHT)bg_y[no]=-3;
+	}
+	for(int no=11;no<BG_MAX;no++){
+		bg_x[no]++;
+		if(bg_x[no]>=WIDTH)bg_x[no]=-3;
+	}
+}
 void BgSet3(){
 	scr_col=Color.Black;
 	bg_x[0]=-24;
@@ -1139,6 +1579,13 @@ void BgSet4(){
 	scr_col=Color.Black;
 	bg_x[0]=0;bg_y[0]=160;bg_gif[0]=-1;
 	bg_x[1]=-48;bg_y[1]=360;bg_gif[1]=-1;
+}
+void BgMove4(){
+	bg_gif[0]=10;
+	bg_y[0]+=8;
+	if(bg_y[0]>=HEIGHT)bg_y[0]=-128;
+	bg_gif[1]=10;
+	if(bg_y[1]>bg_move_work&&bg_move_work>0)bg_y[1]--;
 }
 void HitCheck(){
 	for(int no=0;no<MY_MAX;no++)my_hit[no]=-1;
