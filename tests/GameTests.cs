@@ -56,7 +56,80 @@ public class GameTests:IDisposable{
 		Until(()=>Get("script_ptr")==to,max,true);
 	}
 	[Fact]
-	public void Stage1PlaysThrough(){PlaysThrough(8,200,30000);}
+	public void Stage1PlaysThrough(){PlaysThrough(8,200,10000);}
+	[Fact]
+	public void RisingEnemyIsHurtOnlyOnceIn(){
+		StartAt(8,100000);
+		Paused(()=>{
+			Call("MySet",1);
+			Arr("my_x")[0]=0;
+			Call("EneSet19",5);
+			Arr("ene_x")[5]=0;
+		});
+		Until(()=>{
+			if(Arr("ene_type")[5]==0&&Arr("ene_pat")[5]==25)Assert.Equal(1,Arr("ene_hp")[5]);
+			return Arr("ene_pat")[5]==15;
+		},200);
+		Assert.Equal(100,Get("score"));
+	}
+	[Fact]
+	public void Stage2PlaysThrough(){PlaysThrough(200,378,10000);}
+	[Fact]
+	public void BonusStageAddsItsBonus(){
+		PlaysThrough(378,387,1000);
+		Assert.InRange(Get("score"),5000,10000);
+	}
+	[Fact]
+	public void Stage3PlaysThrough(){PlaysThrough(387,569,12000);}
+	[Fact]
+	public void ChainBossPartsEndWithItsHead(){
+		StartAt(550,0);
+		Until(()=>Get("script_ptr")==567,1000);
+		Assert.Equal(0,Arr("ene_hp")[2]);
+		Paused(()=>{
+			Arr("ene_hp")[0]=1;
+			Arr("ene_hit")[0]=1;
+		});
+		Until(()=>Slot(35)==-1,100);
+	}
+	[Fact]
+	public void Stage4PlaysThrough(){PlaysThrough(569,635,10000);}
+	[Fact]
+	public void GunBulletsLeaveInTheirOwnDirections(){
+		StartAt(628,0);
+		Until(()=>Array.TrueForAll(new[]{3,4,5,6,7,8},no=>Arr("ene_gif")[no]==26&&Arr("ene_y")[no]>155),1000);
+		int[]x=null,y=null;
+		Paused(()=>{
+			x=(int[])Arr("ene_x").Clone();
+			y=(int[])Arr("ene_y").Clone();
+		});
+		for(int no=3;no<=8;no++){
+			int dx=x[no]-(no<6?115:190),dy=y[no]-155;
+			Assert.True(dx*Arr("ene_work1")[no]>0&&dx*Arr("ene_work2")[no]==dy*Arr("ene_work1")[no],"slot "+no);
+		}
+	}
+	[Fact]
+	public void Stage5PlaysThrough(){PlaysThrough(635,889,15000);}
+	[Fact]
+	public void FinalLaserFiresAcrossAndEndsWithCore(){
+		StartAt(884,0);
+		Until(()=>Arr("ene_move_work")[0]==5&&Arr("ene_gif")[15]==31,2000);
+		Assert.Equal(0,Arr("ene_x")[15]);
+		Paused(()=>{
+			Arr("ene_hp")[0]=1;
+			Arr("ene_hit")[0]=1;
+		});
+		Until(()=>Arr("ene_pat")[15]==-1,100);
+	}
+	[Fact]
+	public void EndingShowsItsTextsAndReturnsToTitle(){
+		StartAt(889,0);
+		Set("score",250000);
+		Until(()=>Get("text_no")==3,500);
+		Until(()=>Get("text_no")==4,1000);
+		Until(()=>Slot(80)!=-1,1000);
+		Assert.Equal(250000,Get("score"));
+	}
 	[Fact]
 	public void TitleThenKeyLeadsIntoStage1(){
 		Until(()=>Get("text_no")==0&&Slot(80)!=-1&&Arr("ene_y")[Slot(80)]>=48,500);
