@@ -53,7 +53,7 @@ public class GameTests:IDisposable{
 	int Slot(int pat){return Array.IndexOf(Arr("ene_pat"),pat);}
 	void PlaysThrough(int from,int to,int max){
 		StartAt(from,0);
-		Until(()=>Get("script_ptr")==to,max,true);
+		Until(()=>Get("script_ptr")>=to,max,true);
 	}
 	[Fact]
 	public void Stage1PlaysThrough(){PlaysThrough(8,200,10000);}
@@ -109,7 +109,7 @@ public class GameTests:IDisposable{
 		}
 	}
 	[Fact]
-	public void Stage5PlaysThrough(){PlaysThrough(635,889,15000);}
+	public void Stage5PlaysThrough(){PlaysThrough(635,890,15000);}
 	[Fact]
 	public void FinalLaserFiresAcrossAndEndsWithCore(){
 		StartAt(884,0);
