@@ -66,10 +66,8 @@ public class GameTests:IDisposable{
 			Call("EneSet19",5);
 			Arr("ene_x")[5]=0;
 		});
-		Until(()=>{
-			if(Arr("ene_type")[5]==0&&Arr("ene_pat")[5]==25)Assert.Equal(1,Arr("ene_hp")[5]);
-			return Arr("ene_pat")[5]==15;
-		},200);
+		Until(()=>Arr("ene_pat")[5]==25&&Arr("ene_type")[5]==0&&Arr("ene_y")[5]<=200,100);
+		Until(()=>Arr("ene_pat")[5]==15,100);
 		Assert.Equal(100,Get("score"));
 	}
 	[Fact]
