@@ -123,6 +123,7 @@ public BlastForceForm(){
 	}
 	random=new System.Random(Environment.TickCount);
 	Thread myThread=new Thread(new ThreadStart(Game));
+	myThread.IsBackground=true;
 	myThread.Start();
 }
 void Game(){
@@ -134,6 +135,7 @@ void Game(){
 	game_seq=0;
 	while(!IsDisposed){
 		int tick=Environment.TickCount;
+		Monitor.Enter(scr_buf);
 		scr.FillRectangle(new SolidBrush(scr_col),0,0,WIDTH,HEIGHT);
 		if(game_seq==0){
 			MyInit();
@@ -190,7 +192,8 @@ void Game(){
 			scr.DrawRectangle(new Pen(Color.White),249,22,61,9);
 		}
 		scr.FillRectangle(new SolidBrush(shield_col[shield_cnt]),250,23,shield_cnt*12,8);
-		Refresh();
+		Monitor.Exit(scr_buf);
+		if(IsHandleCreated)try{EndInvoke(BeginInvoke(new MethodInvoker(Refresh)));}catch(InvalidOperationException){}
 		while(Environment.TickCount-tick<cfg_wait)System.Threading.Thread.Sleep(1);
 	}
 }
@@ -226,7 +229,7 @@ protected override void OnMouseUp(MouseEventArgs e){
 }
 protected override void OnPaint(PaintEventArgs e){
 	base.OnPaint(e);
-	e.Graphics.DrawImage(scr_buf ,0,0);
+	lock(scr_buf)e.Graphics.DrawImage(scr_buf ,0,0);
 }
 void MyInit(){
 	for(int no=0;no<MY_MAX;no++){

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 public class GameTests:IDisposable{
 	const BindingFlags ALL=BindingFlags.NonPublic|BindingFlags.Instance;
@@ -130,6 +131,11 @@ public class GameTests:IDisposable{
 	}
 	[Fact]
 	public void TitleThenKeyLeadsIntoStage1(){
+		// shown in its window, with cross-thread calls refused as under a debugger
+		Control.CheckForIllegalCrossThreadCalls=true;
+		var window=new Thread(()=>Application.Run(form));
+		window.Start();
+		Until(()=>form.IsHandleCreated,500);
 		Until(()=>Get("text_no")==0&&Slot(80)!=-1&&Arr("ene_y")[Slot(80)]>=48,500);
 		Assert.Equal(Get("high_score"),Get("score"));
 		Set("key_flag",1);
@@ -140,6 +146,9 @@ public class GameTests:IDisposable{
 		Set("key_flag",1);
 		Until(()=>Get("text_no")==1&&Get("my_move_seq")==0,100);
 		Until(()=>Get("my_move_seq")==1,100);
+		form.Invoke(new MethodInvoker(form.Close));
+		window.Join();
+		Control.CheckForIllegalCrossThreadCalls=false;
 	}
 	[Fact]
 	public void KeyMovesShipRightAndReleaseLeft(){
