@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using System.Threading;
 using System.Configuration;
 public partial class BlastForceForm:Form{
-[DllImport("winmm.dll",SetLastError=true)]private static extern bool PlaySound(byte[]pszSound,int hModule,int dwFlags);
+[DllImport("winmm.dll",SetLastError=true)]private static extern bool PlaySound(IntPtr pszSound,int hModule,int dwFlags);
 const int SND_SYNC=0;
 const int SND_ASYNC=1;
 const int SND_MEMORY=4;
@@ -24,6 +24,7 @@ Image[]gif_my=new Image[GIF_MY_MAX];
 Image[]gif_ene=new Image[GIF_ENE_MAX];
 Image[]gif_bg=new Image[GIF_BG_MAX];
 byte[][]wav_buf=new byte[WAV_MAX][];
+IntPtr[]wav_ptr=new IntPtr[WAV_MAX];
 int cfg_wait;
 int wav_no;
 Random random;
@@ -120,6 +121,7 @@ public BlastForceForm(){
 		wav_buf[no]=new byte[stream.Length];
 		stream.Read(wav_buf[no],0,wav_buf[no].Length);
 		stream.Close();
+		wav_ptr[no]=GCHandle.Alloc(wav_buf[no],GCHandleType.Pinned).AddrOfPinnedObject();
 	}
 	random=new System.Random(Environment.TickCount);
 	Thread myThread=new Thread(new ThreadStart(Game));
@@ -1672,7 +1674,7 @@ void PutString(string s,int y,Color fc,Color bc){
 void PlayWav(int n,int p){
 	int flag=SND_MEMORY|SND_ASYNC;
 	if(n>wav_no)flag|=SND_NOSTOP;
-	if(PlaySound(wav_buf[n],0,flag))wav_no=p;
+	if(PlaySound(wav_ptr[n],0,flag))wav_no=p;
 }
 int GetRandom(int l,int h,int m){
 	int rnd=random.Next(h-l+1);
