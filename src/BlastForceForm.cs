@@ -159,7 +159,7 @@ void Game(){
 				MyLaser();
 			}else for(int no=1;no<MY_MAX;no++)my_gif[no]=-1;
 			for(;;){
-				if(script_tbl[script_ptr ,0]==WAV_NONE)script_ptr=0;
+				if(script_tbl[script_ptr ,0]==-1)script_ptr=0;
 				if(script_wait<0)if(ene_move_cnt<=0){
 					ene_move_pat=0;
 					script_wait=0;
@@ -314,7 +314,7 @@ void MyMove(){
 			if((game_frame&1)==0)my_gif[0]=8;
 		}else if(my_hit[0]!=-1)if(shield_cnt>0){
 			shield_cnt--;
-			my_move_work=WAV_ENDING;
+			my_move_work=15;
 			PlayWav(WAV_MYDAMAGE,WAV_MYDAMAGE);
 		}else MySet(3);
 		break;
@@ -569,7 +569,7 @@ void EneMove10(int no){
 void EneSet11(int no){
 	if(ene_move_work[0]==0){
 		ene_y[no]=-32;
-		ene_work1[no]=WAV_CHARGE;
+		ene_work1[no]=10;
 	}else{
 		ene_y[no]=HEIGHT;
 		ene_work1[no]=-10;
@@ -604,7 +604,7 @@ void EneMove12(int no){
 void EneSet13(int no){
 	if(ene_move_work[0]==0){
 		ene_x[no]=-32;
-		ene_work1[no]=WAV_CHARGE;
+		ene_work1[no]=10;
 	}else{
 		ene_x[no]=WIDTH;
 		ene_work1[no]=-10;
@@ -626,7 +626,7 @@ void EneMove13(int no){
 void EneSet14(int no){
 	ene_x[no]=GetRandom(0,15,16);
 	ene_y[no]=-32;
-	ene_gif[no]=WAV_CHARGE;
+	ene_gif[no]=10;
 	ene_hp[no]=3;
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=GetRandom(2,6,16);
@@ -650,7 +650,7 @@ void EneSet15(int no){
 		ene_work2[no]=-5;
 	}
 	ene_y[no]=(ene_move_work[0]>>1)*64+96;
-	ene_gif[no]=WAV_CHARGE;
+	ene_gif[no]=10;
 	ene_hp[no]=3;
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=0;
@@ -673,7 +673,7 @@ void EneSet16(int no){
 		ene_work1[no]=-3;
 	}
 	ene_y[no]=GetRandom(1,7,32);
-	ene_gif[no]=WAV_CHARGE;
+	ene_gif[no]=10;
 	ene_hp[no]=3;
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_pat[no]=22;
@@ -685,7 +685,7 @@ void EneMove16(int no){
 void EneSet17(int no){
 	ene_x[no]=GetRandom(0,15,16);
 	ene_y[no]=-32;
-	ene_gif[no]=WAV_CHARGE;
+	ene_gif[no]=10;
 	ene_hp[no]=3;
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=GetRandom(15,35,1);
@@ -707,7 +707,7 @@ void EneMove17(int no){
 void EneSet18(int no){
 	ene_x[no]=ene_move_work[0]*40+4;
 	ene_y[no]=-32;
-	ene_gif[no]=WAV_SHOT;
+	ene_gif[no]=13;
 	ene_hp[no]=1;
 	ene_type[no]=TYPE_NONE;
 	ene_work1[no]=8;
@@ -729,7 +729,7 @@ void EneMove18(int no){
 void EneSet19(int no){
 	ene_x[no]=GetRandom(0,18,16);
 	ene_y[no]=HEIGHT;
-	ene_gif[no]=WAV_SHOT;
+	ene_gif[no]=13;
 	ene_hp[no]=1;
 	ene_type[no]=TYPE_NONE;
 	ene_work1[no]=GetRandom(24,32,1);
@@ -748,7 +748,7 @@ void EneMove19(int no){
 void EneSet1a(int no){
 	ene_x[no]=GetRandom(3,10,32);
 	ene_y[no]=GetRandom(1,6,32);
-	ene_gif[no]=WAV_SHOT;
+	ene_gif[no]=13;
 	ene_hp[no]=1;
 	ene_type[no]=TYPE_NONE;
 	ene_work1[no]=24;
@@ -768,7 +768,7 @@ void EneMove1a(int no){
 void EneSet1b(int no){
 	ene_x[no]=GetRandom(1,8,32);
 	ene_y[no]=GetRandom(0,5,32);
-	ene_gif[no]=WAV_SHOT;
+	ene_gif[no]=13;
 	ene_hp[no]=1;
 	ene_type[no]=TYPE_NONE;
 	ene_work1[no]=24;
@@ -1044,7 +1044,7 @@ void EneSet30(int no){
 	ene_gif[no]=(game_frame&1)+32;
 	ene_hp[no]=0;
 	ene_type[no]=TYPE_CHK|TYPE_HIT;
-	ene_work1[no]=WAV_START;
+	ene_work1[no]=14;
 	ene_work2[no]=-13;
 	ene_pat[no]=48;
 }
@@ -1106,7 +1106,7 @@ void EneSet34(int no){
 	ene_x[no]=GetRandom(-1,19,16);
 	ene_y[no]=-32;
 	ene_gif[no]=GetRandom(40,41,1);
-	ene_hp[no]=GetRandom(1,5,WAV_ENDING);
+	ene_hp[no]=GetRandom(1,5,15);
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_pat[no]=52;
 }
@@ -1242,7 +1242,7 @@ void EneSet3d(int no){
 	ene_x[no]=GetRandom(0,9,32);
 	ene_y[no]=48;
 	ene_gif[no]=51;
-	ene_hp[no]=WAV_ENDING;
+	ene_hp[no]=15;
 	ene_type[no]=TYPE_CHK|TYPE_HIT|TYPE_SRCH;
 	ene_work1[no]=0;
 	ene_work2[no]=0;
@@ -1257,7 +1257,7 @@ void EneSet3e(int no){
 	ene_gif[no]=53;
 	ene_hp[no]=0;
 	ene_type[no]=TYPE_CHK|TYPE_HIT;
-	ene_pat[no]=GIF_ENE_MAX;
+	ene_pat[no]=62;
 }
 void EneMove3e(int no){
 	if(ene_y[no]<0||ene_move_work[2]==999)ene_y[no]+=8;
@@ -1449,10 +1449,10 @@ void EneShot(int no){
 	ene_shot_x=6;
 	ene_shot_y=6;
 	if(x<y)
-		if(y!=0)ene_shot_x=x*WAV_CHARGE/y*6/WAV_CHARGE;
+		if(y!=0)ene_shot_x=x*10/y*6/10;
 		else ene_shot_x=0;
 	else
-		if(x!=0)ene_shot_y=y*WAV_CHARGE/x*6/WAV_CHARGE;
+		if(x!=0)ene_shot_y=y*10/x*6/10;
 		else ene_shot_y=0;
 	ene_shot_x*=sign_x;
 	ene_shot_y*=sign_y;
@@ -1533,9 +1533,9 @@ void BgSet2(){
 	bg_x[9]=64;bg_y[9]=144;bg_gif[9]=6;
 	bg_x[10]=128;bg_y[10]=144;bg_gif[10]=7;
 	for(int no=11;no<BG_MAX;no++){
-		bg_x[no]=GetRandom(0,31,WAV_CHARGE);
-		if((no&1)==0)bg_y[no]=140-GetRandom(0,WAV_CHARGE,8);
-		else bg_y[no]=208+GetRandom(0,WAV_CHARGE,8);
+		bg_x[no]=GetRandom(0,31,10);
+		if((no&1)==0)bg_y[no]=140-GetRandom(0,10,8);
+		else bg_y[no]=208+GetRandom(0,10,8);
 		bg_gif[no]=0;
 	}
 }
