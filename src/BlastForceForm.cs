@@ -123,13 +123,12 @@ public BlastForceForm(){
 		stream.Close();
 		wav_ptr[no]=GCHandle.Alloc(wav_buf[no],GCHandleType.Pinned).AddrOfPinnedObject();
 	}
-	random=new System.Random(Environment.TickCount);
+	random=new Random(Environment.TickCount);
 	Thread myThread=new Thread(new ThreadStart(Game));
 	myThread.IsBackground=true;
 	myThread.Start();
 }
 void Game(){
-	
 	key_flag=0;
 	high_score=200000;
 	score=200000;
@@ -159,7 +158,7 @@ void Game(){
 				MyLaser();
 			}else for(int no=1;no<MY_MAX;no++)my_gif[no]=-1;
 			for(;;){
-				if(script_tbl[script_ptr ,0]==-1)script_ptr=0;
+				if(script_tbl[script_ptr,0]==-1)script_ptr=0;
 				if(script_wait<0)if(ene_move_cnt<=0){
 					ene_move_pat=0;
 					script_wait=0;
@@ -186,8 +185,7 @@ void Game(){
 			PutString("HIGH-SCORE",2,2,Color.Yellow,Color.Red);
 		}else
 			PutString("SCORE",2,2,Color.White,Color.Blue);
-		string str=""+score;
-		PutString((str).PadLeft(8,'0'),4,18,Color.White,Color.Blue);
+		PutString((""+score).PadLeft(8,'0'),4,18,Color.White,Color.Blue);
 		PutString("SHIELD",242,2,Color.White,Color.Blue);
 		if(shield_cnt>0||(game_frame&16)!=0){
 			scr.DrawRectangle(new Pen(Color.Blue),250,23,61,9);
@@ -196,7 +194,7 @@ void Game(){
 		scr.FillRectangle(new SolidBrush(shield_col[shield_cnt]),250,23,shield_cnt*12,8);
 		Monitor.Exit(scr_buf);
 		if(IsHandleCreated)try{EndInvoke(BeginInvoke(new MethodInvoker(Refresh)));}catch(InvalidOperationException){}
-		while(Environment.TickCount-tick<cfg_wait)System.Threading.Thread.Sleep(1);
+		while(Environment.TickCount-tick<cfg_wait)Thread.Sleep(1);
 	}
 }
 static void Main(){
@@ -231,7 +229,7 @@ protected override void OnMouseUp(MouseEventArgs e){
 }
 protected override void OnPaint(PaintEventArgs e){
 	base.OnPaint(e);
-	lock(scr_buf)e.Graphics.DrawImage(scr_buf ,0,0);
+	lock(scr_buf)e.Graphics.DrawImage(scr_buf,0,0);
 }
 void MyInit(){
 	for(int no=0;no<MY_MAX;no++){
@@ -488,7 +486,7 @@ bool EneSet(){
 	case 96:EneSet60(no);break;case 97:EneSet61(no);break;
 	}
 	script_wait=script_tbl[script_ptr,1];
-	if(script_tbl[script_ptr ,0]>=16){
+	if(script_tbl[script_ptr,0]>=16){
 		if(script_loop<=0)script_loop=work;
 		script_loop--;if(script_loop<=0)script_ptr++;
 		if(ene_move_cnt<ENE_MAX)ene_move_cnt++;
@@ -1503,13 +1501,13 @@ void BgMove0(){
 }
 void BgSet1(){
 	scr_col=Color.Black;
-	bg_x[0]=-16+0;
+	bg_x[0]=-16;
 	bg_y[0]=282;
 	bg_gif[0]=3;
-	bg_x[1]=-16+0;
+	bg_x[1]=-16;
 	bg_y[1]=222;
 	bg_gif[1]=4;
-	bg_x[2]=-16+0;
+	bg_x[2]=-16;
 	bg_y[2]=261;
 	bg_gif[2]=5;
 	for(int no=3;no<BG_MAX;no++){
